@@ -49,6 +49,22 @@ namespace LORVIVIO.Suite.Clips
                     if (entry.FileName.EndsWith(".clip"))
                     {
                         _ClipFiles.Add(entry);
+
+                        // Read the clip's grouping properties from a temporary copy, then merge it
+                        // in as a group of one.
+                        string clipPath = Path.GetTempFileName();
+                        using (FileStream clipStream = File.Create(clipPath))
+                        {
+                            entry.Extract(clipStream);
+                        }
+                        Clip clip = new Clip(clipPath);
+                        ClipGroup clipGroup = new ClipGroup();
+                        clipGroup.CompressionTemplate = clip.GetProperty(PROPERTY_COMPRESSION_TEMPLATE);
+                        clipGroup.SkeletonFile = clip.GetProperty(PROPERTY_SKELETON_FILE);
+                        clipGroup.Additive = clip.GetProperty(PROPERT_ADDITIVE) == "true";
+                        clipGroup.ClipFiles.Add(entry.FileName);
+                        _ClipGroups.AddOrMerge(ref clipGroup);
+                        DeleteClipInfoFromCollection(clipPath);
                     }
                     else if (entry.FileName.EndsWith(".anim"))
                     {
@@ -110,7 +126,7 @@ namespace LORVIVIO.Suite.Clips
 
         public bool AddIfUnique(ref ClipGroup inClipGroup)
         {
-            if (!this.Contains(inClipGroup))
+            if (!this.Contains(ref inClipGroup))
             {
                 _Items.Add(inClipGroup);
                 return true;
