@@ -15,7 +15,7 @@ namespace LORVIVIO.Suite.Clips
         private const string PROPERTY_COMPRESSION_TEMPLATE = "Compressionfile" + PROPERTY_SUFFIX;
         private const string PROPERTY_LINEAR_COMPRESSION = "LinearCompression" + PROPERTY_SUFFIX;
         private const string PROPERTY_SKELETON_FILE = "Skelfile" + PROPERTY_SUFFIX;
-        private const string PROPERT_ADDITIVE = "Additive" + PROPERTY_SUFFIX;
+        private const string PROPERTY_ADDITIVE = "Additive" + PROPERTY_SUFFIX;
         #endregion // Constants
 
         #region Boot strapping
@@ -61,7 +61,7 @@ namespace LORVIVIO.Suite.Clips
                         ClipGroup clipGroup = new ClipGroup();
                         clipGroup.CompressionTemplate = clip.GetProperty(PROPERTY_COMPRESSION_TEMPLATE);
                         clipGroup.SkeletonFile = clip.GetProperty(PROPERTY_SKELETON_FILE);
-                        clipGroup.Additive = clip.GetProperty(PROPERT_ADDITIVE) == "true";
+                        clipGroup.Additive = clip.GetProperty(PROPERTY_ADDITIVE) == "true";
                         clipGroup.ClipFiles.Add(entry.FileName);
                         _ClipGroups.AddOrMerge(ref clipGroup);
                         DeleteClipInfoFromCollection(clipPath);
