@@ -49,7 +49,7 @@ namespace LORVIVIO.Suite.Clips
         public void WriteClipList(string outputDir)
         {
             string outFilename = string.Format("{0}@{1}@{2}.cliplist", Path.GetFileNameWithoutExtension(_CompressionTemplate),
-                Path.GetFileNameWithoutExtension(_SkeletonFile), Path.GetFileNameWithoutExtension(_Additive ? "1" : "0"));
+                Path.GetFileNameWithoutExtension(_SkeletonFile), _Additive ? "1" : "0");
             string outFilePath = Path.Combine(outputDir, outFilename);
 
             // Overwrites any existing list of that name; one clip path per line in member order,
