@@ -64,7 +64,7 @@ namespace LORVIVIO.Suite.Clips
                         clipGroup.Additive = clip.GetProperty(PROPERTY_ADDITIVE) == "true";
                         clipGroup.ClipFiles.Add(entry.FileName);
                         _ClipGroups.AddOrMerge(ref clipGroup);
-                        DeleteClipInfoFromCollection(clipPath);
+                        DeleteClipFile(clipPath);
                     }
                     else if (entry.FileName.EndsWith(".anim"))
                     {
@@ -89,7 +89,7 @@ namespace LORVIVIO.Suite.Clips
 
         #region Private Static Functions
 
-        private static void DeleteClipInfoFromCollection(string path)
+        private static void DeleteClipFile(string path)
         {
             File.Delete(path);
         }
