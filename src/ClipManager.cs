@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.IO;
 using Ionic.Zip;
 using LORVIVIO.ManagedRage;
